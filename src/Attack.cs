@@ -294,13 +294,15 @@ public class Attack : MonoBehaviour
     }
 
     /// <summary>
-    /// 0.7 seconds should match the length of the attack animation clip.
+    /// 0.7 seconds should match the length of the attack animation clip; the ability executes when
+    /// it ends.
     /// </summary>
     IEnumerator playAttackAnimation()
     {
         CombatManager.instance.currentPawn.anim.SetBool("isAttacking", true);
         yield return new WaitForSeconds(0.7f);
         CombatManager.instance.currentPawn.anim.SetBool("isAttacking", false);
+        executeAbility();
     }
 
     /// <summary>

@@ -81,7 +81,9 @@ public class EnemyController : MonoBehaviour
             // Pauses one second per try, wasted tries included.
             yield return new WaitForSeconds(1f);
         }
-        CombatManager.instance.whoseTurn();
+        // A battle lost on this turn stays lost.
+        if (CombatStateMachine.instance.currentState != CombatStateMachine.BattleStates.LOSE)
+            CombatManager.instance.whoseTurn();
     }
 
 }

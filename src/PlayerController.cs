@@ -205,8 +205,6 @@ public class PlayerController : MonoBehaviour {
 	/// Disables abilities player cannot run due to too high ap cost
 	/// </summary>
 	public void disableAbilitiesWithTooHighApCost() {
-		// cost is not reset for each button, so a button with no matching case, such as move, is
-		// checked against the previous button's cost.
 		int cost = 0;
 		for(int i = 0; i < abilityBar.transform.childCount; i++) {
 			switch(abilityBar.transform.GetChild(i).GetChild(0).GetComponent<Button>().name) {
@@ -218,6 +216,9 @@ public class PlayerController : MonoBehaviour {
 					break;
 				case "overhead swing button":
 					cost = AbilityLoader.getAbility("Overhead Swing").cost;
+					break;
+				case "move button":
+					cost = AbilityLoader.getAbility("Move").cost;
 					break;
 			}
 			if(cost > CombatManager.instance.currentPawn.ap) {
