@@ -62,10 +62,15 @@ static class Play
         Until(() => PlayerController.instance.isPlayerTurn);
     }
 
-    public static void Until(Func<bool> condition)
+    /// <summary>
+    /// Plays on half a second at a time until the condition holds; returns what was printed.
+    /// </summary>
+    public static string Until(Func<bool> condition)
     {
+        string printed = "";
         for (int i = 0; i < 200 && !condition(); i++)
-            Do("wait 0.5");
+            printed += Do("wait 0.5");
         Assert.True(condition());
+        return printed;
     }
 }
