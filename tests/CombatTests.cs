@@ -200,11 +200,11 @@ public class CombatTests
     [Fact]
     public void ChanceToHitIsSpeedOverTwiceTheDefendersCappedAtOne()
     {
-        Play.Start(10);
+        Play.ToCombat(10);
         Hero attacker = new Fighter { speed = 6 };
-        Assert.Equal(0.6f, new Attack().calcChanceToHit(attacker, new Fighter { speed = 5 }));
+        Assert.Equal(0.6f, Attack.instance.calcChanceToHit(attacker, new Fighter { speed = 5 }));
         attacker.speed = 12;
-        Assert.Equal(1f, new Attack().calcChanceToHit(attacker, new Fighter { speed = 5 }));
+        Assert.Equal(1f, Attack.instance.calcChanceToHit(attacker, new Fighter { speed = 5 }));
     }
 
     [Fact]
@@ -239,6 +239,31 @@ public class CombatTests
         CombatManager.instance.currentPawn.ap = 0;
         Play.Do("wait 0.1");
         Assert.False(Interactable("move button"));
+    }
+
+    [Fact]
+    public void PawnStatsFollowTheirLevel()
+    {
+        Play.Start(14);
+        Fighter fighter = new Fighter();
+        Assert.InRange(fighter.level, 1, 20);
+        Assert.Equal(12 * fighter.level, fighter.maxAttack);
+        Assert.InRange(fighter.attack, fighter.level, fighter.maxAttack);
+        Assert.InRange(fighter.physicalDefense, fighter.level, 8 * fighter.level);
+        Assert.InRange(fighter.speed, fighter.level, 6 * fighter.level);
+        Assert.InRange(fighter.maxHealth, fighter.level, 6 * fighter.level);
+        Assert.Equal(fighter.maxHealth, fighter.currentHealth);
+        Assert.Equal(50 * fighter.level, fighter.costToHire);
+        Assert.Equal(5 * fighter.level, fighter.salary);
+        Assert.Equal(new[] { "Slash", "Overhead Swing", "Hobble" }, fighter.abilities.Select(a => a.name));
+
+        Bandit bandit = new Bandit(10);
+        Assert.InRange(bandit.level, 8, 12);
+        Assert.InRange(bandit.speed, bandit.level, 8 * bandit.level);
+        Assert.InRange(bandit.xpValue, 0, 6 * bandit.level);
+        Assert.InRange(bandit.goldDropped, 0, 10 * bandit.level);
+        Assert.InRange(bandit.maxAbilityTries, 3, 5);
+        Assert.Equal(new[] { "Slash", "Overhead Swing", "Move" }, bandit.abilities.Select(a => a.name));
     }
 
     [Fact]

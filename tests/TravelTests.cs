@@ -55,6 +55,8 @@ public class TravelTests
         Play.UntilIncident("add supplies");
         Assert.Equal(food + 50, CaravanController.instance.amountOfFood);
         Assert.Contains("50 food", GameObject.Find("incident description").GetComponent<Text>().text);
+        Transform canvas = GameObject.Find("Canvas").transform;
+        Assert.Equal("incident panel", canvas.GetChild(canvas.childCount - 1).name);
         Play.Do("click ok");
         Assert.Null(Play.PopUpTitle());
         Assert.Equal(1f, Time.timeScale);
