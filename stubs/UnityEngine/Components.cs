@@ -50,11 +50,6 @@ namespace UnityEngine
             bools[name] = value;
         }
 
-        public bool GetBool(string name)
-        {
-            return bools.TryGetValue(name, out bool value) && value;
-        }
-
         internal override Component Copy()
         {
             Animator copy = (Animator)base.Copy();
