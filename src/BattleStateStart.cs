@@ -137,8 +137,7 @@ public class BattleStateStart : MonoBehaviour
 
     /// <summary>
     /// Selection sort by speed, fastest first. Ties keep list order, and heroes come first because
-    /// they were added first. A pawn with speed 0 or less is never picked: null is added, Remove
-    /// fails, and the loop never ends.
+    /// they were added first. A pawn with speed 0 is taken too, after all faster ones.
     /// </summary>
     private static void determineTurnOrder()
     {
@@ -148,7 +147,7 @@ public class BattleStateStart : MonoBehaviour
             BasePawn pawnWithMaxSpeed = null;
             foreach(BasePawn pawn in pawnsInBattle)
             {
-                if(pawn.speed > maxSpeed)
+                if(pawnWithMaxSpeed == null || pawn.speed > maxSpeed)
                 {
                     maxSpeed = pawn.speed;
                     pawnWithMaxSpeed = pawn;

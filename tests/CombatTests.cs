@@ -38,6 +38,18 @@ public class CombatTests
     }
 
     [Fact]
+    public void ASpeedZeroBanditTakesItsTurnAfterEveryFasterPawn()
+    {
+        // A party level sum of 4 gives bandits of level 0 or less, and so of speed 0.
+        Play.ToCombat(387);
+        CombatManager combat = CombatManager.instance;
+        // The first turn moved the fastest pawn to the end; it goes back in front.
+        List<BasePawn> order = combat.turnOrder.Take(combat.turnOrder.Count - 1).Prepend(combat.currentPawn).ToList();
+        Assert.Contains(order, pawn => pawn is Bandit && pawn.speed == 0);
+        Assert.Equal(order.OrderByDescending(pawn => pawn.speed), order);
+    }
+
+    [Fact]
     public void PlayerAttackMissesOrHitsAChosenTarget()
     {
         Play.ToCombat(2);
