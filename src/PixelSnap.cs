@@ -76,7 +76,8 @@ public class PixelSnap : MonoBehaviour
 			float pixelIncreaseDecrease = pixelCamera.assetsPixelsPerUnit;
 			float unitIncreaseDecrease = 1.0f / (float)pixelIncreaseDecrease;
 
-			float originalUnitsPerPixel = pixelsPerUnit / sprite.pixelsPerUnit;
+			// Without a sprite the assets' pixels per unit stand in for the sprite's.
+			float originalUnitsPerPixel = pixelsPerUnit / ((sprite!=null) ? sprite.pixelsPerUnit : pixelIncreaseDecrease);
 					
 			unityBugsOffset.x = unityBugsOffset.x / originalUnitsPerPixel;
 			unityBugsOffset.y = unityBugsOffset.y / originalUnitsPerPixel;

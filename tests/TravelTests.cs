@@ -111,6 +111,17 @@ public class TravelTests
         Assert.Equal(Math.Round(x * 16), x * 16, 3);
         Assert.NotEqual(actual, x);
         Assert.InRange(Math.Abs(actual - x), 0, 1 / 32f);
+
+        // An object with a renderer but no sprite snaps to the assets' pixels.
+        GameObject marker = new GameObject("marker");
+        marker.transform.position = new Vector3(1.03f, 0.5f, 0);
+        marker.AddComponent<Renderer>();
+        marker.AddComponent<PixelSnap>();
+        Play.Do("wait 0.1");
+        printed = Play.Do("show");
+        Assert.DoesNotContain("Exception", printed);
+        Assert.Contains("marker (1, 0.5, 0)", printed);
+        Assert.Equal(1.03f, marker.transform.position.x);
     }
 
     [Fact]
