@@ -29,21 +29,24 @@ public class MissMessage : MonoBehaviour {
 	/// Alpha falls from its starting value toward zero over roughly duration seconds, e.g. 0.7 s
 	/// gives a rate of about 1.43 per second.
 	/// </summary>
-	IEnumerator fadeMessage() {
-		float origAlpha = missMessage.transform.GetChild(0).GetComponent<Text>().color.a;
+	IEnumerator fadeMessage(GameObject message) {
+		float origAlpha = message.transform.GetChild(0).GetComponent<Text>().color.a;
 		float rate = 1 / duration;
 		float progress = 0;
 		Color origColor;
 		// The loop exits once progress reaches 1, before alpha is set to exactly zero; the message
 		// is destroyed at that point.
 		while(progress < 1) {
-			origColor = missMessage.transform.GetChild(0).GetComponent<Text>().color;
-			missMessage.transform.GetChild(0).GetComponent<Text>().color = new Color(origColor.r, origColor.g, origColor.b, Mathf.Lerp(origAlpha, 0, progress));
+			origColor = message.transform.GetChild(0).GetComponent<Text>().color;
+			message.transform.GetChild(0).GetComponent<Text>().color = new Color(origColor.r, origColor.g, origColor.b, Mathf.Lerp(origAlpha, 0, progress));
 			progress += rate * Time.deltaTime;
 			yield return null;
 		}
-		isMoving = false;
-		Destroy(missMessage);
+		// Only the newest message moves, so an older one that ends leaves it moving.
+		if(message == missMessage) {
+			isMoving = false;
+		}
+		Destroy(message);
 	}
 
 	private void moveMessage() {
@@ -60,6 +63,6 @@ public class MissMessage : MonoBehaviour {
 		missMessage.SetActive(true);
 		missMessage.transform.position = new Vector3(Attack.instance.target.getPawn().currentPosition.x, Attack.instance.target.getPawn().currentPosition.y + 1, 0);
 		moveMessage();
-		StartCoroutine(fadeMessage());
+		StartCoroutine(fadeMessage(missMessage));
 	}
 }
