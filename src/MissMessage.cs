@@ -42,7 +42,7 @@ public class MissMessage : MonoBehaviour {
 			progress += rate * Time.deltaTime;
 			yield return null;
 		}
-		// Only the newest message moves, so an older one that ends leaves it moving.
+		// Update moves only the newest message; an older one ending here leaves it moving.
 		if(message == missMessage) {
 			isMoving = false;
 		}
