@@ -11,22 +11,22 @@ public class Grid {
 
 	public Grid(GameObject gridType) {
 		this.gridType = gridType;
-		Tile a = new Tile();
-		Tile b = new Tile();
-		Tile g = new Tile();
-		Tile i = new Tile();
-		Tile q = new Tile();
-		Tile r = new Tile();
+		Tile topLeft = new Tile();
+		Tile topRight = new Tile();
+		Tile midLeft = new Tile();
+		Tile midRight = new Tile();
+		Tile botLeft = new Tile();
+		Tile botRight = new Tile();
 
 		// addPossibleMoves replaces the list, so each tile must receive all its neighbours in one
 		// call.
-		a.addPossibleMoves(new List<Tile>() { b, g });
-		b.addPossibleMoves(new List<Tile>() { a, i });
-		g.addPossibleMoves(new List<Tile>() { a, i, q });
-		i.addPossibleMoves(new List<Tile>() { b, g, r });
-		q.addPossibleMoves(new List<Tile>() { g, r });
-		r.addPossibleMoves(new List<Tile>() { q, i });
+		topLeft.addPossibleMoves(new List<Tile>() { topRight, midLeft });
+		topRight.addPossibleMoves(new List<Tile>() { topLeft, midRight });
+		midLeft.addPossibleMoves(new List<Tile>() { topLeft, midRight, botLeft });
+		midRight.addPossibleMoves(new List<Tile>() { topRight, midLeft, botRight });
+		botLeft.addPossibleMoves(new List<Tile>() { midLeft, botRight });
+		botRight.addPossibleMoves(new List<Tile>() { botLeft, midRight });
 
-		tiles.AddRange(new List<Tile>() { a, b, g, i, q, r });
+		tiles.AddRange(new List<Tile>() { topLeft, topRight, midLeft, midRight, botLeft, botRight });
 	}
 }
