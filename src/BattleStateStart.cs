@@ -96,19 +96,19 @@ public class BattleStateStart : MonoBehaviour
                 case "bandit":
                     // Built from the party average level, but it checks its own level, so that
                     // level can vary.
-                    Bandit bander = new Bandit(CaravanController.instance.partyLevelAvg);
+                    Bandit bandit = new Bandit(CaravanController.instance.partyLevelAvg);
 
                     // adding another enemy will not put the combat encounter level sum above the player group level sum
                     // add it to the pawns and make another one if possible (exit loop if number of enemies = max enemies)
-                    if (bander.level + enemyLevelSum <= CaravanController.instance.partyLevelSum)
+                    if (bandit.level + enemyLevelSum <= CaravanController.instance.partyLevelSum)
                     {
-                        enemyLevelSum += bander.level;
-                        pawnsInBattle.Add(bander);
-                        placeEnemy(bander);
+                        enemyLevelSum += bandit.level;
+                        pawnsInBattle.Add(bandit);
+                        placeEnemy(bandit);
                     }
                     numEnemies++;
-                    // otherwise, if there is no room by level (bandes added have a variable level), the enemy is not added
-                    Debug.Log("Enemy level: " + bander.level);
+                    // otherwise, if there is no room by level (bandits added have a variable level), the enemy is not added
+                    Debug.Log("Enemy level: " + bandit.level);
                     break;
                 default:
                     break;
