@@ -136,9 +136,9 @@ public class Attack : MonoBehaviour
     public float calcChanceToHit(BasePawn attacker, BasePawn defender)
     {
         Debug.Log("atk spd: " + attacker.speed + " def spd: " + defender.speed);
-        // The float casts keep integer division from cutting the result to 0 whenever the attacker
+        // The float cast keeps integer division from cutting the result to 0 whenever the attacker
         // is not at least twice as fast.
-        float chance = (float)attacker.speed / (float)(defender.speed * 2);
+        float chance = (float)attacker.speed / (defender.speed * 2);
         if (chance > 1)
             chance = 1;
         
@@ -333,7 +333,7 @@ public class Attack : MonoBehaviour
         target.getPawn().healthBar.transform.GetChild(0)
                                             .GetChild(0)
                                             .GetChild(0)
-                                            .GetComponent<Image>().fillAmount = ((float)target.getPawn().currentHealth / (float)target.getPawn().maxHealth);
+                                            .GetComponent<Image>().fillAmount = (float)target.getPawn().currentHealth / target.getPawn().maxHealth;
     }
 
     public void displayHitChance()

@@ -24,7 +24,7 @@ public class Bandit : Enemy {
         }
         // Ratio of roll to maximum times the roll, e.g. level 2 rolling 18 of 24 gives 0.75 * 18 =
         // 13.5.
-        attackModifier = (float)attack / (float)maxAttack * attack;
+        attackModifier = (float)attack / maxAttack * attack;
     }
 
     public override void genSpeed() {

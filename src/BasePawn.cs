@@ -76,7 +76,7 @@ public class BasePawn
         }
         // With level 0 or less maxAttack is 0 and this divides 0 by 0 as floats, giving NaN rather
         // than throwing.
-        attackModifier = (float)attack / (float)maxAttack * attack;
+        attackModifier = (float)attack / maxAttack * attack;
     }
 
     public virtual void genMagic() {
@@ -95,7 +95,7 @@ public class BasePawn
         }
         // physicalDefense / 2 is integer division before the cast, e.g. 7 of max 12 gives 3 / 12 *
         // 7 = 1.75.
-        physicalDefenseModifier = (float)((physicalDefense / 2)) / (float)maxPhysicalDefense * physicalDefense;
+        physicalDefenseModifier = (float)(physicalDefense / 2) / maxPhysicalDefense * physicalDefense;
     }
 
     public virtual void genMagicDefense() {

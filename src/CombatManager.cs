@@ -127,7 +127,7 @@ public class CombatManager : MonoBehaviour
     public void displayCurrentPawnPortrait()
     {
         currentTurnPortrait.transform.GetChild(0).GetComponent<Image>().sprite = currentPawn.portrait;
-        currentTurnPortrait.transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).GetComponent<Image>().fillAmount = ((float)currentPawn.currentHealth / (float)currentPawn.maxHealth);
+        currentTurnPortrait.transform.GetChild(0).GetChild(0).GetChild(0).GetChild(0).GetComponent<Image>().fillAmount = (float)currentPawn.currentHealth / currentPawn.maxHealth;
     }
 
     public BasePawn getCurrentPawn()

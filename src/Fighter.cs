@@ -22,7 +22,7 @@ public class Fighter : Hero
             attack += UnityEngine.Random.Range(1, 13);
             maxAttack += 12;
         }
-        attackModifier = (float)attack / (float)maxAttack * attack;
+        attackModifier = (float)attack / maxAttack * attack;
     }
 
     public override void genPhysicalDefense() {
@@ -33,7 +33,7 @@ public class Fighter : Hero
             maxPhysicalDefense += 8;
         }
         // Unlike the base version there is no halving, e.g. 12 of max 16 gives 0.75 * 12 = 9.
-        physicalDefenseModifier = (float)physicalDefense / (float)maxPhysicalDefense * physicalDefense;
+        physicalDefenseModifier = (float)physicalDefense / maxPhysicalDefense * physicalDefense;
     }
 
     public override void assignAbilities() {

@@ -42,8 +42,8 @@ public class PixelSnap : MonoBehaviour
         float pixelsPerUnit = cam.pixelHeight / (cam.orthographicSize * 2f);
         float unitsPerPixel = 1f / pixelsPerUnit;
 
-		Vector2 camPosition = ((Vector2)cam.transform.position);
-		Vector2 actualObjectPosition = ((Vector2)actualPosition);
+		Vector2 camPosition = cam.transform.position;
+		Vector2 actualObjectPosition = actualPosition;
  
 		Vector2 camOffset = actualObjectPosition - camPosition;
 
@@ -74,7 +74,7 @@ public class PixelSnap : MonoBehaviour
 
 		if (retroSnap){
 			float pixelIncreaseDecrease = pixelCamera.assetsPixelsPerUnit;
-			float unitIncreaseDecrease = 1.0f / (float)pixelIncreaseDecrease;
+			float unitIncreaseDecrease = 1.0f / pixelIncreaseDecrease;
 
 			// Without a sprite the assets' pixels per unit stand in for the sprite's.
 			float originalUnitsPerPixel = pixelsPerUnit / ((sprite!=null) ? sprite.pixelsPerUnit : pixelIncreaseDecrease);
