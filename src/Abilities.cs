@@ -72,7 +72,6 @@ public class AbilityLoader : MonoBehaviour {
         // requested ability name must exist in the XML.
         int index = ac.abilities.FindIndex(item => item.name.Equals(abilityName));
 
-        Ability a = ac.abilities[index];
-        return a;
+        return ac.abilities[index];
     }
 }

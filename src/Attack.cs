@@ -339,8 +339,7 @@ public class Attack : MonoBehaviour
     public void displayHitChance()
     {
         // Example: 0.6 shows "Chance to hit: 60%".
-        string hc = "Chance to hit: " + Mathf.Round(chanceToHit * 100.0f) + "%";
-        hitChanceWindow.transform.GetChild(0).GetComponent<Text>().text = hc;
+        hitChanceWindow.transform.GetChild(0).GetComponent<Text>().text = "Chance to hit: " + Mathf.Round(chanceToHit * 100.0f) + "%";
         hitChanceWindow.SetActive(true);
     }
 
