@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class Ability {
     [XmlAttribute("name")]
-    new public string name;
+    public string name;
 
     [XmlElement("Cost")]
     public int cost;

@@ -16,10 +16,10 @@ public class Enemy : BasePawn
     }
 
     /// <summary>
-    /// Hides rather than overrides BasePawn.genStats, so only calls through an Enemy-typed
-    /// reference with a level argument reach it.
+    /// Overloads rather than overrides BasePawn.genStats, so only calls with a level argument
+    /// reach it.
     /// </summary>
-    public new void genStats(int playerLevelAvg) {
+    public void genStats(int playerLevelAvg) {
         genLevel(playerLevelAvg);
         genAttack();
         genMagic();
