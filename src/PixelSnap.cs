@@ -73,11 +73,11 @@ public class PixelSnap : MonoBehaviour
 		}
 
 		if (retroSnap){
-			float pixelIncreaseDecrease = pixelCamera.assetsPixelsPerUnit;
-			float unitIncreaseDecrease = 1.0f / pixelIncreaseDecrease;
+			float assetsPixelsPerUnit = pixelCamera.assetsPixelsPerUnit;
+			float assetsUnitsPerPixel = 1.0f / assetsPixelsPerUnit;
 
 			// Without a sprite the assets' pixels per unit stand in for the sprite's.
-			float originalUnitsPerPixel = pixelsPerUnit / ((sprite!=null) ? sprite.pixelsPerUnit : pixelIncreaseDecrease);
+			float originalUnitsPerPixel = pixelsPerUnit / ((sprite!=null) ? sprite.pixelsPerUnit : assetsPixelsPerUnit);
 					
 			unityBugsOffset.x = unityBugsOffset.x / originalUnitsPerPixel;
 			unityBugsOffset.y = unityBugsOffset.y / originalUnitsPerPixel;
@@ -85,8 +85,8 @@ public class PixelSnap : MonoBehaviour
 			// Snapping is done on the offset from the camera, so objects line up with the camera's
 			// grid. For example, with assetsPixelsPerUnit 16 (0.0625 units) and no fractions, an
 			// offset of 1.03 becomes 16.48 pixels, rounds to 16 and ends up at 1.0.
-			camOffset.x = (Mathf.Round(camOffset.x / unitIncreaseDecrease - unityBugsOffset.x - pivotFraction.x) + unityBugsOffset.x + pivotFraction.x) * unitIncreaseDecrease;
-			camOffset.y = (Mathf.Round(camOffset.y / unitIncreaseDecrease - unityBugsOffset.y - pivotFraction.y) + unityBugsOffset.y + pivotFraction.y) * unitIncreaseDecrease;	
+			camOffset.x = (Mathf.Round(camOffset.x / assetsUnitsPerPixel - unityBugsOffset.x - pivotFraction.x) + unityBugsOffset.x + pivotFraction.x) * assetsUnitsPerPixel;
+			camOffset.y = (Mathf.Round(camOffset.y / assetsUnitsPerPixel - unityBugsOffset.y - pivotFraction.y) + unityBugsOffset.y + pivotFraction.y) * assetsUnitsPerPixel;	
 		} else {
 			camOffset.x = (Mathf.Round(camOffset.x / unitsPerPixel - unityBugsOffset.x - pivotFraction.x) + unityBugsOffset.x + pivotFraction.x + spritePivotInUnits.x) * unitsPerPixel;
 			camOffset.y = (Mathf.Round(camOffset.y / unitsPerPixel - unityBugsOffset.y - pivotFraction.y) + unityBugsOffset.y + pivotFraction.y + spritePivotInUnits.y) * unitsPerPixel;
